@@ -44,7 +44,7 @@ public class SimulatorScene
         for (int i = 0; i < courses.Length; i++)
         {
             courses[i] = new GameObject(courseNames[i] + "Cones");
-            materials[i] = new Material { name = courseNames[i] };
+            materials[i] = new Material();
             Serialize(robot, courseNames[i].ToLower() + "Cones", courses[i]);
             Serialize(robot, courseNames[i].ToLower() + "Mat", materials[i]);
             for (int c = 0; c < 3; c++)
