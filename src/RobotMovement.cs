@@ -17,6 +17,7 @@ public class RobotMovement : MonoBehaviour
     private Transform cones;
     private List<Vector3> coneChildrenOriginalPos;
     private List<Quaternion> coneChildrenOriginalRot;
+    private Dictionary<string, (List<Vector3>, List<Quaternion>)> savedCones = new Dictionary<string, (List<Vector3>, List<Quaternion>)>();
     
     private RobotController robotController;
     private Vector3 originalPos;
@@ -106,16 +107,21 @@ public class RobotMovement : MonoBehaviour
         // Get Cone gameObject transform
         cones = GameObject.Find(currentCones).transform;
 
-        // Get Original cone positions and rotations
-        coneChildrenOriginalPos = new List<Vector3>();
-        coneChildrenOriginalRot = new List<Quaternion>();
-        // The snapshot order follows child order, which ResetRobot relies on when it restores
-        // cones by index.
-        foreach (Transform cone in cones)
+        // Get Original cone positions and rotations, once a course
+        if (!savedCones.ContainsKey(currentCones))
         {
-            coneChildrenOriginalPos.Add(cone.position);
-            coneChildrenOriginalRot.Add(cone.rotation);
+            coneChildrenOriginalPos = new List<Vector3>();
+            coneChildrenOriginalRot = new List<Quaternion>();
+            // The snapshot order follows child order, which ResetRobot relies on when it restores
+            // cones by index.
+            foreach (Transform cone in cones)
+            {
+                coneChildrenOriginalPos.Add(cone.position);
+                coneChildrenOriginalRot.Add(cone.rotation);
+            }
+            savedCones[currentCones] = (coneChildrenOriginalPos, coneChildrenOriginalRot);
         }
+        (coneChildrenOriginalPos, coneChildrenOriginalRot) = savedCones[currentCones];
 
 
     }

@@ -104,7 +104,7 @@ public class JobTests
         cone.position = new Vector3(3f, -20f, 7f);
         cone.Rotate(90f, 0f, 0f);
 
-        Run("<Gamepad>/rightStick/x 1", "frames 10", "<Gamepad>/rightStick/x 0", "<Gamepad>/leftStick/y 1", "frames 80");
+        Run("SetBounce", "SetBarrel", "<Gamepad>/rightStick/x 1", "frames 10", "<Gamepad>/rightStick/x 0", "<Gamepad>/leftStick/y 1", "frames 80");
         Assert.True(scene.robot.transform.position.y < 0f);
         Run("<Gamepad>/leftStick/y 0", "frames 50");
 
