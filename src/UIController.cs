@@ -46,15 +46,15 @@ public class UIController : MonoBehaviour
         UIHandler.UIControl.TogglePauseMenu.performed += ctx => ToggleMenu();
     }
 
-    public void SetSpeed(float volume)
+    public void SetSpeed(float speed)
     {
         // Slider values are rounded, so the speeds and their labels stay whole numbers.
-        RobotMovement.throttleSpeed = Mathf.Round(volume);
+        RobotMovement.throttleSpeed = Mathf.Round(speed);
     }
 
-    public void SetTurn(float volume)
+    public void SetTurn(float turnSpeed)
     {
-        RobotMovement.turnSpeed = Mathf.Round(volume);
+        RobotMovement.turnSpeed = Mathf.Round(turnSpeed);
     }
 
     private void ToggleMenu()
