@@ -233,7 +233,7 @@ public class RobotMovement : MonoBehaviour
         for (int i = 0; i < cones.childCount; i++)
         {
             
-            Transform cone = cones.GetChild(i).transform;
+            Transform cone = cones.GetChild(i);
             cone.position = coneChildrenOriginalPos[i];
             cone.rotation = coneChildrenOriginalRot[i];
 
